@@ -1,0 +1,5 @@
+public enum PropsType
+{
+    Gold,
+    N2O
+}
