@@ -185,7 +185,7 @@ public class Car : MonoBehaviour {
 
 	//设置车的数据
 	public void SetCarData(){
-
+		getCarControllInput.topSpeedLimit = carLevelData.curSpeedLevelData.dataValue / 3.6f;
 	}
 
 	void Update () {

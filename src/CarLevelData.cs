@@ -97,7 +97,7 @@ public  class CarLevelData{
 	}
 
 	public void UpdataSpeedLevel(){
-		if(curSpeedLevel < speedLevels.Count){
+		if(curSpeedLevel < speedLevels.Count - 1){
 			curSpeedLevel ++;
 		}
 	}
@@ -111,7 +111,7 @@ public  class CarLevelData{
 	}
 
 	public void UpdataAccLevel(){
-		if(curAccLevel < accLevels.Count){
+		if(curAccLevel < accLevels.Count - 1){
 			curAccLevel ++;
 		}
 	}
@@ -125,7 +125,7 @@ public  class CarLevelData{
 	}
 
 	public void UpdataN2OLevel(){
-		if(curN2OLevel < n2oLevels.Count){
+		if(curN2OLevel < n2oLevels.Count - 1){
 			curN2OLevel ++;
 		}
 	}

@@ -27,7 +27,7 @@ public class GameUI_PuaseUI : MonoBehaviour {
 
     void restartButton_OnClick(GameObject go)
     {
-        // The time scale is not reset here; the reloaded scene needs something else to restore it.
+        Time.timeScale = 1;
         Application.LoadLevel(Application.loadedLevelName);
     }
 

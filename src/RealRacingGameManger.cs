@@ -54,6 +54,7 @@ public class RealRacingGameManger : MonoBehaviour
 
             Debug.Log(carControllerAI.name);
             Car.mainCar.LoadData();
+            Car.mainCar.SetCarData();
 
             IRDSCarControllerAI[] allCar = statistics.GetAllDrivers();
             for (int i = 0; i < allCar.Length; i++)
