@@ -30,9 +30,9 @@ public static class Program
     {
         for (int i = 0; i < count && !Engine.quit; i++)
         {
-            string scene = Application.loadedLevelName;
+            int loads = Engine.loads;
             Engine.Frame(Step);
-            if (Application.loadedLevelName != scene) count++;
+            if (Engine.loads != loads) count++;
         }
     }
 
@@ -40,8 +40,7 @@ public static class Program
     {
         string[] words = line.Trim().Split(' ', 2);
         string arg = words.Length > 1 ? words[1].Trim() : "";
-        string scene = Application.loadedLevelName;
-        int frames = 1;
+        int loads = Engine.loads, frames = 1;
         KeyCode key;
         switch (words[0])
         {
@@ -88,7 +87,7 @@ public static class Program
         }
         Frames(frames);
         if (Engine.quit) Console.WriteLine("quit");
-        else if (Application.loadedLevelName != scene) Console.WriteLine("scene " + Application.loadedLevelName);
+        else if (Engine.loads != loads) Console.WriteLine("scene " + Application.loadedLevelName);
     }
 
     static System.Collections.Generic.IEnumerable<GameObject> Active(GameObject go) =>
