@@ -1,6 +1,7 @@
 // Plays the Unity player's part: loads the scenes, runs frames of 1/30 s and takes typed commands,
 // one a line, until the input ends or the game quits.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -90,10 +91,10 @@ public static class Program
         else if (Engine.loads != loads) Console.WriteLine("scene " + Application.loadedLevelName);
     }
 
-    static System.Collections.Generic.IEnumerable<GameObject> Active(GameObject go) =>
+    static IEnumerable<GameObject> Active(GameObject go) =>
         go.activeSelf ? new[] { go }.Concat(Children(go).SelectMany(Active)) : Enumerable.Empty<GameObject>();
 
-    static System.Collections.Generic.IEnumerable<GameObject> Children(GameObject go)
+    static IEnumerable<GameObject> Children(GameObject go)
     {
         foreach (Transform child in go.transform) yield return child.gameObject;
     }
