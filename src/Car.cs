@@ -245,7 +245,7 @@ public class Car : MonoBehaviour {
 					_isWrongWay = false;
 				}
 				//如果一直逆行
-				if(Time.time - wrongWayTime > 1){
+				else if(Time.time - wrongWayTime > 1){
 					Respawn();
 				}
 			}

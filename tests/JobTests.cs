@@ -143,12 +143,14 @@ public class JobTests : PlayerTest
     public void DrivingTheWrongWayForASecondRespawnsTheCar()
     {
         Open("Level01");
-        Run("wait 8", "press LeftButton", "wait 1.6", "release LeftButton");
+        Run("wait 14", "press LeftButton", "wait 1.6", "release LeftButton");
         Assert.True(Player.isWrongWay);
         Assert.NotNull(Engine.Find("WrongWay"));
+        int waypoint = Player.carControllerAI.GetCurrentWaypoint();
         Run("wait 1.2");
         Assert.False(Player.isWrongWay || Player.carControllerAI.GetWrongWay());
         Assert.Null(Engine.Find("WrongWay"));
+        Assert.Equal(waypoint - 6, Player.carControllerAI.GetCurrentWaypoint());
     }
 
     [Fact]
