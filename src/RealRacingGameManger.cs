@@ -191,14 +191,15 @@ public class RealRacingGameManger : MonoBehaviour
             case GameLevelType.Sprint:
 
                 #region Sprint winOrLose
-                // Each pass overwrites carDis, so the distance used is to the last rival in the
-                // driver list.
+                // The driver list runs in race order, so the first rival in it is the nearest one
+                // behind a winner.
                 float carDis = 0;
                 for (int i = 0; i < allCar.Length; i++)
                 {
                     if (allCar[i] != Car.mainCar.carControllerAI)
                     {
                         carDis = GetCarDistance(allCar[i], Car.mainCar.carControllerAI);
+                        break;
                     }
                 }
 

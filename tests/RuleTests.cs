@@ -108,6 +108,9 @@ public class RuleTests : PlayerTest
         RaceWith("Level02", 49.5f, 49.5f, 49.5f);
         Assert.Equal("You Win", Text("WinOrLoseLabel"));
         Assert.Equal(1, PlayerPrefs.GetInt("Level02Star"));
+        // The lead is to the nearest rival, not the one left furthest behind.
+        RaceWith("Level02", 0, 49.5f, 0);
+        Assert.Equal(1, PlayerPrefs.GetInt("Level02Star"));
         RaceWith("Level02", 0, 0, 0);
         Assert.Equal(3, PlayerPrefs.GetInt("Level02Star"));
     }
