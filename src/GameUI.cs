@@ -101,7 +101,7 @@ public class GameUI : MonoBehaviour
             }
 
             // Shows the gap to the driver just before the player in the list, but only when it is
-            // between 1 and 49 metres.
+            // between 1 and 49 metres, and hides it while the player leads.
             if (allDrivers[i] == Car.mainCar.carControllerAI && i > 0)
             {
                 IRDSCarControllerAI other = allDrivers[i - 1];
@@ -114,6 +114,10 @@ public class GameUI : MonoBehaviour
                 {
                     HUDRoot.HidHUD("BeforeAIDistance");
                 }
+            }
+            else if (allDrivers[i] == Car.mainCar.carControllerAI)
+            {
+                HUDRoot.HidHUD("BeforeAIDistance");
             }
         }
         curCarRankLabel.text = statistics.GetCurrentCarPosition().ToString();
