@@ -15,7 +15,6 @@ public class InitGame : MonoBehaviour {
 		Application.LoadLevel("Start");
 
 		AN_ImmersiveModeProxy.enableImmersiveMode();
-		// -1 keeps the screen from sleeping during play.
-		Screen.sleepTimeout = -1;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 	}
 }

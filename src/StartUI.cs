@@ -13,7 +13,7 @@ public class StartUI : MonoBehaviour
 	{
         PlayButton.onClick += PlayButton_OnClick;
           // Keep screen on
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
       
           // Maximize framerate
   Application.targetFrameRate = 300;
@@ -42,7 +42,7 @@ public class StartUI : MonoBehaviour
 	{
 	    loadUI.SetActive(true);
 
-        AsyncOperation async = Application.LoadLevelAsync("Garage");
+        Application.LoadLevelAsync("Garage");
 	}
 
     void Update()
