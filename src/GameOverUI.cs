@@ -39,8 +39,8 @@ public class GameOverUI : MonoBehaviour {
     void Update() {
         if (curReward < reward)
         {
-            float ii = (reward * 0.25f);
-            curReward = Mathf.CeilToInt(curReward + ii * Time.deltaTime);
+            float rewardPerSecond = reward * 0.25f;
+            curReward = Mathf.CeilToInt(curReward + rewardPerSecond * Time.deltaTime);
             if (curReward > reward)
             {
                 curReward = reward;
@@ -56,61 +56,59 @@ public class GameOverUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// rankingStr holds driver names in finishing order; ranking is the player's 1-based place, and
+    /// driverNames holds driver names in finishing order; ranking is the player's 1-based place, and
     /// that row is highlighted in green.
     /// </summary>
-    public static void Show(string[] rankingStr, int ranking, int starCount, int rewardCount, bool isWin) {
+    public static void Show(string[] driverNames, int ranking, int starCount, int rewardCount, bool isWin) {
         ADManger.ShowInterstitial();
         inter.gameObject.SetActive(true);
         GameUI.Hide();
 
 
-        string rankingStr2 = string.Empty;
         string driverStr = string.Empty;
+        string rankingStr = string.Empty;
 
-        for (int i = 0; i < rankingStr.Length; i++)
+        for (int i = 0; i < driverNames.Length; i++)
         {
 
             if (i == (ranking - 1))
             {
-                rankingStr2 += "[1eff00]";
                 driverStr += "[1eff00]";
+                rankingStr += "[1eff00]";
             }
             else {
-                rankingStr2 += "[ffffff]";
                 driverStr += "[ffffff]";
+                rankingStr += "[ffffff]";
             }
 
             // Ordinal suffixes are fixed by row index: 1ST, 2ND, 3RD, then TH for every row after.
             if (i == 0)
             {
-                driverStr += (i + 1) + "ST";
+                rankingStr += (i + 1) + "ST";
             }
             else if (i == 1)
             {
-                driverStr += (i + 1) + "ND";
+                rankingStr += (i + 1) + "ND";
             }
             else if (i == 2)
             {
-                driverStr += (i + 1) + "RD";
+                rankingStr += (i + 1) + "RD";
             }
             else {
-                driverStr += (i + 1) + "TH";
+                rankingStr += (i + 1) + "TH";
             }
 
-            rankingStr2 += rankingStr[i];
-            if (i < rankingStr.Length - 1)
+            driverStr += driverNames[i];
+            if (i < driverNames.Length - 1)
             {
-                rankingStr2 += "\n";
                 driverStr += "\n";
+                rankingStr += "\n";
 
             }
             
         }
-        // The variable names are crossed over here: rankingLabel gets the places and driverLabel
-        // gets the names.
-        inter.rankingLabel.text = driverStr;
-        inter.driverLabel.text = rankingStr2;
+        inter.rankingLabel.text = rankingStr;
+        inter.driverLabel.text = driverStr;
 
 
         if (isWin)
