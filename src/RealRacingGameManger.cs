@@ -161,8 +161,7 @@ public class RealRacingGameManger : MonoBehaviour
         }
 
         // ranking is 1-based, with 1 meaning first place.
-        int ranking = 6;//rank
-        ranking = statistics.GetCurrentCarPosition();
+        int ranking = statistics.GetCurrentCarPosition();
 
 
 
@@ -283,12 +282,9 @@ public class RealRacingGameManger : MonoBehaviour
     /// </summary>
     public static int GetCarDistance(IRDSCarControllerAI car01, IRDSCarControllerAI car02)
     {
-        int distance = 0;
-
         float car01Distance = Mathf.Abs(car01.GetPosition()) - (car01.GetLap() - 1) * 900;
         float car02Distance = Mathf.Abs(car02.GetPosition()) - (car02.GetLap() - 1) * 900;
-        distance = (int)Mathf.Abs(car01Distance - car02Distance);
-        return distance;
+        return (int)Mathf.Abs(car01Distance - car02Distance);
     }
 
     #endregion
