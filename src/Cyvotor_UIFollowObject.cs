@@ -6,7 +6,7 @@ using UnityEngine;
 public class Cyvotor_UIFollowObject : MonoBehaviour {
 
     private Transform target;
-    private float targetHight;       
+    private float targetHeight;       
     private Camera targetCamera;
     private Camera uiCamera;
 
@@ -27,11 +27,11 @@ public class Cyvotor_UIFollowObject : MonoBehaviour {
     /// The height is added to the target's world Y, so the widget sits above the target rather than
     /// at its pivot.
     /// </summary>
-    public void SetTarget(Transform targetObj, float hight)
+    public void SetTarget(Transform targetObj, float height)
     {
         gameObject.SetActive(true);
         target = targetObj;
-        targetHight = hight;
+        targetHeight = height;
     }
 
     public void Hide()
@@ -49,11 +49,11 @@ public class Cyvotor_UIFollowObject : MonoBehaviour {
             gameObject.SetActive(false);
             return;
         }
-        Vector3 newPos = new Vector3(target.position.x, target.position.y + targetHight, target.position.z);
-        Vector2 targerScreenPos = RealRacingGameManger.carCamera.WorldToScreenPoint(newPos);
+        Vector3 newPos = new Vector3(target.position.x, target.position.y + targetHeight, target.position.z);
+        Vector2 targetScreenPos = RealRacingGameManger.carCamera.WorldToScreenPoint(newPos);
         // A depth of 10 only places the point in front of the UI camera; Z is zeroed below, so the
         // exact depth does not matter.
-        Vector3 pos = UICamera.currentCamera.ScreenToWorldPoint(new Vector3(targerScreenPos.x, targerScreenPos.y, 10));
+        Vector3 pos = UICamera.currentCamera.ScreenToWorldPoint(new Vector3(targetScreenPos.x, targetScreenPos.y, 10));
         // The world point is converted into the parent's space because localPosition is relative
         // to the parent.
         Vector3 loc = myTran.parent.InverseTransformPoint(pos);
