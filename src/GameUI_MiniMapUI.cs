@@ -59,19 +59,18 @@ public class GameUI_MiniMapUI : MonoBehaviour {
             {
 
 
-                Vector2 playerPostion = new Vector2(car.transform.position.x, car.transform.position.z);
+                Vector2 carPosition = new Vector2(car.transform.position.x, car.transform.position.z);
 
-                Vector3 localDir = Vector3.zero;
                 // Example: world x 512 on a 256 map puts the icon at 128. Positions are not
                 // offset, so the map's origin must line up with the world origin.
-                float SizeX = miniMapSize.x * playerPostion.x / terrainWidth;
-                float SizeY = miniMapSize.y * playerPostion.y / terrainLength;
-                localDir = new Vector3(SizeX, SizeY, 0);
+                float mapX = miniMapSize.x * carPosition.x / terrainWidth;
+                float mapY = miniMapSize.y * carPosition.y / terrainLength;
+                Vector3 iconPosition = new Vector3(mapX, mapY, 0);
 
                 if (allIcon[i] != null)
                 {
 
-                    allIcon[i].transform.localPosition = localDir;
+                    allIcon[i].transform.localPosition = iconPosition;
 
                     if (car.IsPlayer)
                     {
