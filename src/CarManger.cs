@@ -60,17 +60,17 @@ public class CarManger : MonoBehaviour {
 	/// <summary>
 	/// Returns null for an index at or past the count of that type.
 	/// </summary>
-	public Car GetCar(int inex, Car.CarType type){
+	public Car GetCar(int index, Car.CarType type){
 		switch(type){
 		case Car.CarType.Player:
-			if(inex < playerCarCount){
-				return playerCars[inex];
+			if(index < playerCarCount){
+				return playerCars[index];
 			}
 			break;
 			
 		case Car.CarType.Obstacle:
-			if(inex < obstacleCarCount){
-				return obstacleCars[inex];
+			if(index < obstacleCarCount){
+				return obstacleCars[index];
 			}
 			break;
 		}
