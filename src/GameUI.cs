@@ -50,7 +50,7 @@ public class GameUI : MonoBehaviour
     {
         statistics = IRDSStatistics.mainInstance;
         statistics.onCurrentCarLapCompleted += OnLapCom;
-        pauseButton.onClick += puaseButton_OnClick;
+        pauseButton.onClick += pauseButton_OnClick;
         cameraButton.onClick += cameraButton_OnClick;
         brakeButton.onPress += brakeButton_OnPress;
         n2oButton.onClick += n2oButton_OnClick;
@@ -157,7 +157,7 @@ public class GameUI : MonoBehaviour
     void cameraButton_OnClick(GameObject go) {
     }
 
-    void puaseButton_OnClick(GameObject go) {
+    void pauseButton_OnClick(GameObject go) {
         Hide();
         GameUI_PuaseUI.Show();
     }
