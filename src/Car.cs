@@ -117,7 +117,7 @@ public class Car : MonoBehaviour {
 	/// </summary>
 	public float curN2OValue{
 		get{
-			return curN2O * 1.0f / maxN2O;
+			return curN2O / maxN2O;
 		}
 	}
 
